@@ -119,6 +119,7 @@ public class MenuManager : MonoBehaviour {
 	}
 	
 	public void ExitToMainMenu() {
+		SceneManager.LoadScene (0);
 	}
 	
 	public void ExitGame() {

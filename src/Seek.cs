@@ -13,7 +13,7 @@ public class Seek : EnemyAIBase {
 	
 	public override BehaviourMachine.Status Update()
 	{
-		// Searches only while the unit has no path; the result stays in nearest and checkpath.
+		// Searches only while the unit has no path and hands the nearest one on to the unit.
 		if (pc.currentpath == null) {
 			pathtracker[] paths = GameObject.FindObjectsOfType<pathtracker> ();
 			for (int i = 0; i < paths.Length; i++) {
@@ -38,6 +38,7 @@ public class Seek : EnemyAIBase {
 					}
 
 			}
+			pc.currentpath = checkpath;
 		}
 		return BehaviourMachine.Status.Success;
 	}
