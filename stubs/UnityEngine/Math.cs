@@ -14,7 +14,6 @@ namespace UnityEngine
 		public static bool operator != (Vector2 a, Vector2 b) { return !(a == b); }
 		public override bool Equals (object o) { return o is Vector2 v && x == v.x && y == v.y; }
 		public override int GetHashCode () { return HashCode.Combine (x, y); }
-		public override string ToString () { return $"({x:F2}, {y:F2})"; }
 	}
 
 	public struct Vector3
@@ -38,7 +37,6 @@ namespace UnityEngine
 		public static bool operator != (Vector3 a, Vector3 b) { return !(a == b); }
 		public override bool Equals (object o) { return o is Vector3 v && x == v.x && y == v.y && z == v.z; }
 		public override int GetHashCode () { return HashCode.Combine (x, y, z); }
-		public override string ToString () { return $"({x:F2}, {y:F2}, {z:F2})"; }
 		public static float Dot (Vector3 a, Vector3 b) { return a.x * b.x + a.y * b.y + a.z * b.z; }
 		public static Vector3 Cross (Vector3 a, Vector3 b) { return new Vector3 (a.y * b.z - a.z * b.y, a.z * b.x - a.x * b.z, a.x * b.y - a.y * b.x); }
 		public static float Distance (Vector3 a, Vector3 b) { return (a - b).magnitude; }
@@ -155,7 +153,6 @@ namespace UnityEngine
 		public static bool operator != (Color a, Color b) { return !(a == b); }
 		public override bool Equals (object o) { return o is Color c && this == c; }
 		public override int GetHashCode () { return HashCode.Combine (r, g, b, a); }
-		public override string ToString () { return $"RGBA({r:F3}, {g:F3}, {b:F3}, {a:F3})"; }
 	}
 
 	public struct Color32

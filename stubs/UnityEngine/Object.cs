@@ -3,7 +3,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
 
 namespace UnityEngine
 {
@@ -21,19 +20,17 @@ namespace UnityEngine
 
 		public static T Instantiate<T> (T original, Vector3 position, Quaternion rotation) where T : Object
 		{
-			GameObject source = original as GameObject ?? (original as Component).gameObject;
-			GameObject copy = Engine.Copy (source);
+			GameObject copy = Engine.Copy (original as GameObject);
 			copy.transform.position = position;
 			copy.transform.rotation = rotation;
 			Engine.Wake (copy);
-			return original is GameObject ? copy as T : copy.GetComponent (original.GetType ()) as T;
+			return copy as T;
 		}
 
 		public static void Destroy (Object obj) { Engine.pendingDestroy.Add (obj); }
 		public static void DontDestroyOnLoad (Object target)
 		{
-			GameObject go = target as GameObject ?? (target as Component).gameObject;
-			go.transform.root.gameObject.keepOnLoad = true;
+			(target as GameObject).transform.root.gameObject.keepOnLoad = true;
 		}
 		public static T FindObjectOfType<T> () where T : Object { return FindObjectsOfType<T> ().FirstOrDefault (); }
 		public static T[] FindObjectsOfType<T> () where T : Object
@@ -86,7 +83,6 @@ namespace UnityEngine
 		}
 		public T AddComponent<T> () where T : Component { return (T)AddComponent (typeof (T)); }
 
-		public Component GetComponent (Type t) { return components.FirstOrDefault (c => t.IsInstanceOfType (c) && !c.destroyed); }
 		public T GetComponent<T> () { return components.OfType<T> ().FirstOrDefault (c => !(c as Object).destroyed); }
 		public T[] GetComponents<T> () { return components.OfType<T> ().Where (c => !(c as Object).destroyed).ToArray (); }
 		public T GetComponentInChildren<T> () { return GetComponentsInChildren<T> ().FirstOrDefault (); }
@@ -125,7 +121,6 @@ namespace UnityEngine
 		public GameObject gameObject { get; internal set; }
 		public Transform transform { get { return gameObject.transform; } }
 		public T GetComponent<T> () { return gameObject.GetComponent<T> (); }
-		public Component GetComponent (Type t) { return gameObject.GetComponent (t); }
 		public T[] GetComponents<T> () { return gameObject.GetComponents<T> (); }
 		public T GetComponentInChildren<T> () { return gameObject.GetComponentInChildren<T> (); }
 		public T[] GetComponentsInChildren<T> () { return gameObject.GetComponentsInChildren<T> (); }
@@ -203,15 +198,13 @@ namespace UnityEngine
 			Engine.Wake (gameObject);
 		}
 
-		public Vector3 lossyScale
+		internal Vector3 lossyScale
 		{
 			get {
 				Vector3 s = parentTf == null ? Vector3.one : parentTf.lossyScale;
 				return new Vector3 (s.x * localScale.x, s.y * localScale.y, s.z * localScale.z);
 			}
 		}
-		public Vector3 localPosition { get { return localPos; } set { localPos = value; } }
-		public Quaternion localRotation { get { return localRot; } set { localRot = value; } }
 		public Vector3 position
 		{
 			get { return parentTf == null ? localPos : parentTf.TransformPoint (localPos); }
