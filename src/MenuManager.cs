@@ -127,9 +127,9 @@ public class MenuManager : MonoBehaviour {
 	}
 	
 	public void InvertZoom() {
-		// Negating the sign flips zoom direction; the slider still multiplies originalZoomVal, so
-		// moving it restores the original sign.
+		// Negating both signs flips zoom direction and keeps it when the slider is moved.
 		touchCamera.fieldspeed = -touchCamera.fieldspeed;
+		originalZoomVal = -originalZoomVal;
 	}
 
 	public void InvertDragvert() {

@@ -28,15 +28,13 @@ public class ResourceCollector : MonoBehaviour
     void Update()
     {
         currentTime += Time.deltaTime;
-        // Each tick shows totals from before this tick's add, so the label lags one tick, e.g.
-        // after the first tick it shows 0 with rate 3.
         if (currentTime > ticklength)
         {
             currentTime = 0;
-            metalText.text = "Metal : " + currentMetalGenerated;
-            energyText.text = "Energy : " + currentEnergyGenerated;
             currentMetalGenerated += metalCollectionRate;
             currentEnergyGenerated += energyCollectionRate;
+            metalText.text = "Metal : " + currentMetalGenerated;
+            energyText.text = "Energy : " + currentEnergyGenerated;
             // Both resource singletons must exist in the scene.
             Metal.instance.AddToCurrentPlanetMetalValue(metalCollectionRate);
             Energy.instance.AddToCurrentPlanetEnergyValue(energyCollectionRate);

@@ -1,6 +1,6 @@
 using UnityEngine;
 /// <summary>
-/// Turns this object each physics step to face along the camera offset with the camera's up.
+/// Turns this object each physics step to face the camera with the camera's up.
 /// </summary>
 public class facecamera : MonoBehaviour
 {
@@ -18,8 +18,6 @@ public class facecamera : MonoBehaviour
 
     void FixedUpdate()
     {
-        // LookAt is given a direction vector as a point, so it aims along the offset measured from
-        // the world origin.
-        planetf.LookAt(cameratf.position - planetf.position, cameratf.up);
+        planetf.LookAt(cameratf.position, cameratf.up);
     }
 }

@@ -189,7 +189,7 @@ public class CommandTests
 		World.Run (0.1f);
 		Assert.True (go.transform.position == new Vector3 (0, 12, 0));
 		Assert.Equal (12, child.position.magnitude, 3);
-		Assert.True (Vector3.Dot (go.transform.forward, (cam.transform.position - go.transform.position).normalized) > 0.9f);
+		Assert.True (Vector3.Dot (go.transform.forward, (cam.transform.position - go.transform.position).normalized) > 0.999f);
 	}
 
 	[Fact]

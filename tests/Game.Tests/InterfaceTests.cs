@@ -74,7 +74,7 @@ public class InterfaceTests
 			("thirdTower", c [2].gameObject), ("firstUnlockTime", 0.5f), ("secondUnlockTime", 3f), ("thirdUnlockTime", 4f));
 		World.Run (2.8f);
 		Assert.Equal ((6, 2), (Metal.instance.currentPlanetMetalValue, Energy.instance.currentPlanetEnergyValue));
-		Assert.Equal (("Metal : 3", "Energy : 1"), (metal.text, energy.text));
+		Assert.Equal (("Metal : 6", "Energy : 2"), (metal.text, energy.text));
 		Assert.True (c [0].enabled && !c [1].enabled && !c [2].enabled);
 		World.Run (1.5f);
 		Assert.True (c [1].enabled && c [2].enabled && !u.enabled);
@@ -194,9 +194,9 @@ public class InterfaceTests
 		Assert.Equal ("00000", Open ());
 		m.ResumeGame ();
 		Assert.True (Open () == "10000" && Time.timeScale == 1);
+		m.InvertZoom ();
 		m.ZoomSensitivity ();
 		m.DragSensitivity ();
-		m.InvertZoom ();
 		m.InvertDragx ();
 		m.changevolumemusic ();
 		m.changevolumesfx ();
