@@ -190,7 +190,9 @@ public class BasicUnit : MonoBehaviour {
 	}
 
 	public void Kill(){
-		EnemySpawnManager.Instance ().decrementEnemy ();
+		if (unitype == type.enemy) {
+			EnemySpawnManager.Instance ().decrementEnemy ();
+		}
 		SoundCtrl.Instance ().playclip (deathsfxID);
 		if (deathspawn != null) {
 			Instantiate (deathspawn, tf.position, tf.rotation);

@@ -35,7 +35,9 @@ public class MusicCtrl : MonoBehaviour {
 		return instance;
 	}
 	public void playsong(int songnum){
-		// Replaces the clip and plays it directly; the automatic playlist resumes when it stops.
+		// Stops what plays, one-shots too, then plays the clip directly; the automatic playlist
+		// resumes when it stops.
+		source.Stop ();
 		source.clip = songs [songnum];
 		source.Play();
 	}

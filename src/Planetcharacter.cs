@@ -56,9 +56,9 @@ public class Planetcharacter : MonoBehaviour {
 	}
 
     /// <summary>
-    /// Paths of two points or fewer are not followed; the unit nudges one frame's step straight at
-    /// the destination and asks again, so this repeats each callback until a longer path comes
-    /// back.
+    /// Paths of two points or fewer are not followed; while farther than proximityvariance from the
+    /// destination the unit nudges one frame's step straight at it and asks again, so this repeats
+    /// each callback until a longer path comes back or the unit is there.
     /// </summary>
     public void pathcomplete(Path navpath)
     {
@@ -68,7 +68,7 @@ public class Planetcharacter : MonoBehaviour {
             curpoint = 0;
             setnextpathpoint();
         }
-        else
+        else if (Vector3.Distance(unitdestination, ptf.position) > proximityvariance)
         {
            
                 Vector3 dir = unitdestination - ptf.position;
@@ -158,20 +158,20 @@ public class Planetcharacter : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Idle or waiting units push apart from a nearby collider on layer mask 1024; index 0 is
-	/// skipped, taken as the unit itself.
+	/// Idle or waiting units push apart from a nearby collider on layer mask 1024, skipping the
+	/// unit's own collider on its parent.
 	/// </summary>
 	public void FixedUpdate(){
         if (!moving || waiting) {
             Collider[] hitColliders = Physics.OverlapSphere (ptf.position, 5.0F, 1024);
             if (hitColliders.Length > 1)
             {
-                Vector3 dir = ptf.position - hitColliders[1].transform.position;
+                Vector3 dir = ptf.position - hitColliders[hitColliders[0].transform == ptf ? 1 : 0].transform.position;
 				Vector3 projection = Vector3.ProjectOnPlane (dir, ptf.up);
-				// Under one unit of separation the push direction is random so stacked units still
-				// split.
+				// Under one unit of separation the push direction is random along the surface so
+				// stacked units still split.
 				if (projection.magnitude < 1) {
-					projection = new Vector3 (Random.value,Random.value,Random.value);
+					projection = Vector3.ProjectOnPlane (new Vector3 (Random.value - 0.5f, Random.value - 0.5f, Random.value - 0.5f), ptf.up);
 				}
 				ptf.position += projection.normalized * Time.deltaTime * speed; 
             }

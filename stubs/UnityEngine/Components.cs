@@ -45,6 +45,9 @@ namespace UnityEngine
 			clipEnd = clip == null ? 0 : Engine.realTime + clip.length;
 		}
 
+		/// <summary>Stops the clip and the one-shots.</summary>
+		public void Stop () { clipEnd = oneShotEnd = 0; }
+
 		public void PlayOneShot (AudioClip clip)
 		{
 			if (clip == null) {

@@ -11,7 +11,8 @@ namespace UnityEngine
 		internal bool destroyed;
 		public string name { get; set; }
 
-		static bool IsNull (Object o) { return ReferenceEquals (o, null) || o.destroyed; }
+		/// <summary>Destroyed objects compare equal to null, except the behaviour whose OnDestroy runs, as in the engine.</summary>
+		static bool IsNull (Object o) { return ReferenceEquals (o, null) || o.destroyed && !ReferenceEquals (o, Engine.ending); }
 		public static bool operator == (Object a, Object b) { return IsNull (a) ? IsNull (b) : !IsNull (b) && ReferenceEquals (a, b); }
 		public static bool operator != (Object a, Object b) { return !(a == b); }
 		public static implicit operator bool (Object o) { return !IsNull (o); }
@@ -33,9 +34,10 @@ namespace UnityEngine
 			(target as GameObject).transform.root.gameObject.keepOnLoad = true;
 		}
 		public static T FindObjectOfType<T> () where T : Object { return FindObjectsOfType<T> ().FirstOrDefault (); }
+		/// <summary>The behaviour whose OnDestroy runs is still found.</summary>
 		public static T[] FindObjectsOfType<T> () where T : Object
 		{
-			return Engine.objects.Where (go => go.activeInHierarchy && go.live).SelectMany (go => go.components).Where (c => !c.destroyed).OfType<T> ().ToArray ();
+			return Engine.objects.Where (go => go.activeInHierarchy && go.live).SelectMany (go => go.components).Where (c => !c.destroyed).Append (Engine.ending).OfType<T> ().ToArray ();
 		}
 	}
 

@@ -205,6 +205,12 @@ public class CommandTests
 		}
 		Assert.True (Vector3.Distance (pc.transform.position, S (0, 6)) < 0.5f);
 		Assert.False (pc.ismoving ());
+		// a destination too near for a path is nudged to, and there the unit settles
+		pc.findnewpath (S (0.8f, 6));
+		World.Run (1);
+		Vector3 at = pc.transform.position;
+		Engine.Step (1 / 60f);
+		Assert.True (pc.transform.position == at && Vector3.Distance (at, S (0.8f, 6)) < 0.5f);
 	}
 
 	[Fact]
@@ -295,6 +301,7 @@ public class CommandTests
 		e = Assert.Single (Object.FindObjectsOfType<BasicUnit> ());
 		Assert.Same (path, e.GetComponent<Planetcharacter> ().currentpath);
 		b.health = 0;
+		World.Unit (Player, S (0, -5), health: 0);
 		World.Run (0.1f);
 		Assert.True (nest == null && !wl.isgamedone ());
 		e.health = 0;

@@ -284,10 +284,13 @@ public class InterfaceTests
 		Assert.True (mc.source.isPlaying && mc.cursong == 2);
 		World.Run (1);
 		Assert.True (mc.source.isPlaying && mc.cursong == 1);
+		World.Run (0.6f);
 		mc.enabled = false;
-		World.Run (2);
-		mc.playsong (1);
-		Assert.True (mc.source.isPlaying && mc.source.clip == songs [1]);
+		mc.playsong (0);
+		Assert.True (mc.source.isPlaying && mc.source.clip == songs [0] && mc.cursong == 2);
+		// the 2 s song playing before is stopped, so all is quiet once the 1 s song ends
+		World.Run (1.5f);
+		Assert.False (mc.source.isPlaying);
 	}
 
 	[Fact]
