@@ -22,7 +22,6 @@ public class ClickCast : MonoBehaviour {
 			if (Physics.Raycast (cast, out rinfo, Mathf.Infinity, 1 << 12)) {
 
 				List<GameObject> sunits = CommandSystem.Instance ().GetSelectedUnits ();
-				int x = 0;
 				// unselectunit removes the entry, so index 0 always holds the next unit and the
 				// loop ends when the list empties.
 				while (sunits.Count != 0) {
@@ -50,6 +49,6 @@ public class ClickCast : MonoBehaviour {
 
 	public void spawnunit(GameObject spawnunit, RaycastHit droppoint){ 
 		// Raised along the surface normal so the unit appears above curved ground.
-		GameObject newunit = Instantiate (spawnunit, droppoint.point + dropheight * droppoint.normal, Quaternion.identity) as GameObject;
+		Instantiate (spawnunit, droppoint.point + dropheight * droppoint.normal, Quaternion.identity);
 	}
 }

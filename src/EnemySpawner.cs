@@ -23,7 +23,7 @@ public class EnemySpawner : MonoBehaviour {
 
 	public void Spawn(GameObject unit, pathtracker enemyPath){
 		Vector2 dir = new Vector2 (Random.Range(-1f, 1f), Random.Range(-1f, 1f));
-		GameObject enemy = Instantiate (unit, transform.position, Quaternion.identity) as GameObject;
+		GameObject enemy = Instantiate (unit, transform.position, Quaternion.identity);
 		Planetcharacter pc = enemy.GetComponentInChildren<Planetcharacter> ();
 		// The path is set right after creation so the enemy follows it from its first update.
 		pc.currentpath = enemyPath;

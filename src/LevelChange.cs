@@ -26,8 +26,7 @@ public class LevelChange : MonoBehaviour {
 		//Lowers the loading priority while switching scenes and releases unused resources after loading the new scene
 		Application.backgroundLoadingPriority = ThreadPriority.Low;
 		yield return new WaitForSeconds (delayTimer);
-		AsyncOperation _sync = null;
-		_sync = SceneManager.LoadSceneAsync(_loadScene);
+		AsyncOperation _sync = SceneManager.LoadSceneAsync(_loadScene);
 
 		while(!_sync.isDone) {
 			yield return null;

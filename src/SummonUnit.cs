@@ -27,7 +27,7 @@ public class SummonUnit : MonoBehaviour {
             if (Physics.Raycast(r, out rh, float.PositiveInfinity, 4096))
             {
               // Spawns 10 units above the surface along the normal so the unit drops onto it.
-              GameObject newobj = Instantiate(summonObj, rh.point + 10 * rh.normal, Quaternion.identity) as GameObject;
+              GameObject newobj = Instantiate(summonObj, rh.point + 10 * rh.normal, Quaternion.identity);
                 CommandSystem.Instance().addnewUnit(newobj, unitid);
                 SoundCtrl.Instance().playclip(dropSFX);
                 Destroy(gameObject);

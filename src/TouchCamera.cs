@@ -109,12 +109,12 @@ public class TouchCamera : MonoBehaviour {
                 if (curdist > prevdist) {
                     Debug.Log ("zoom in");
                     if (maincamera.fieldOfView > min) {
-                        maincamera.fieldOfView += -1 * fieldspeed * 1;
+                        maincamera.fieldOfView -= fieldspeed;
                     }
                 } else if (curdist < prevdist) {
                     Debug.Log ("zoom out");
                     if (maincamera.fieldOfView < max) {
-                        maincamera.fieldOfView += 1 * fieldspeed * 1;
+                        maincamera.fieldOfView += fieldspeed;
                     }
                 }
                 prevdist = curdist;
@@ -148,7 +148,6 @@ public class TouchCamera : MonoBehaviour {
             // the planet's center.
             cameratf.RotateAround(planettf.position, -1 * cameratf.up, tempinput.x * cameraspeed *invertx);
             cameratf.RotateAround(planettf.position, cameratf.right, tempinput.y * cameraspeed * inverty);
-            Vector3 camdir = planettf.position - cameratf.position;
         }
     }
     }

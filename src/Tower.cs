@@ -22,6 +22,6 @@ public class Tower : MonoBehaviour {
 	void Update () {
         currentHealthOfTower = this.GetComponent<BasicUnit>().health;
         // Health bar fraction, e.g. 30 of 120 gives 0.25; starting health must be nonzero.
-        towerHealthBarImage.fillAmount = (float)currentHealthOfTower / (float)fullHealthOfTower;
+        towerHealthBarImage.fillAmount = (float)currentHealthOfTower / fullHealthOfTower;
     }
 }
