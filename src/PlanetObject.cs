@@ -4,7 +4,7 @@ using UnityEngine;
 public class PlanetObject : MonoBehaviour {
 	Transform tf;
 	RaycastHit rh;
-	Vector3 planettf;
+	Vector3 planetpos;
 	public float height;
 
 
@@ -12,10 +12,10 @@ public class PlanetObject : MonoBehaviour {
 	void Start () {
 		tf = transform;
 		isplanet planet =  FindObjectOfType<isplanet> ();
-		planettf = planet.transform.position;
+		planetpos = planet.transform.position;
 		// Initial up points away from the planet centre so the first downward ray hits the
 		// surface.
-		tf.up = tf.position - planettf;
+		tf.up = tf.position - planetpos;
 
 	}
 
